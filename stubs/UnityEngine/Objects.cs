@@ -48,6 +48,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public bool CompareTag(string tag) => this.tag == tag;
         public void SetActive(bool value) => activeSelf = value;
     }
