@@ -53,7 +53,6 @@ namespace UnityEngine
         // the frequency i * (rate / 2) / samples.Length. A rectangular window leaves them as they are.
         public void GetSpectrumData(float[] samples, int channel, FFTWindow window)
         {
-            if (music == null) return;
             int n = samples.Length * 2, end = (int)((long)(Time.realtimeSinceStartup * rate) % music.Length);
             var block = new double[n];
             for (int i = 0; i < n; i++) block[i] = music[((end - n + i) % music.Length + music.Length) % music.Length];
