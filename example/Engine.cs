@@ -36,7 +36,8 @@ public class Engine
         Send("Update");
     }
 
-    static List<T> Active<T>() => GameObject.level.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<T>()).ToList();
+    // The components of type T on the level's active objects.
+    public static List<T> Active<T>() => GameObject.level.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<T>()).ToList();
 
     static void Call(object target, string message, params object[] args) =>
         target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, args);

@@ -16,12 +16,11 @@ public static class Level
         return box;
     }
 
-    static AudioSource Music(GameObject owner, float[] music, int rate)
+    static void Music(GameObject owner, float[] music, int rate)
     {
         var source = owner.AddComponent<AudioSource>();
         source.music = music;
         source.rate = rate;
-        return source;
     }
 
     public static void Build(float[] music, int rate)

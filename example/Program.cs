@@ -46,19 +46,17 @@ public static class Program
         }
     }
 
-    static IEnumerable<GameObject> With<T>() => GameObject.level.Where(o => o.activeSelf && o.GetComponent<T>() != null);
-
     static string State(int frame)
     {
-        var player = With<Player>().First().GetComponent<Player>();
+        var player = Engine.Active<Player>()[0];
         int icons = new[] { player.health1, player.health2, player.health3 }.Count(icon => icon.GetComponent<Renderer>().enabled);
         var state = $"{frame} player {player.transform.position} facing {player.transform.forward} icons {icons}"
-            + $" pickups '{player.pickUpText.text}' camera {With<CameraFollow>().First().transform.position.x:F2}";
-        foreach (var enemy in With<EnemyMovement>()) state += $" enemy {enemy.transform.position} h {enemy.transform.localScale.y:F2}";
-        foreach (var fireBall in With<FireBallMovement>()) state += $" fireball {fireBall.transform.position.y:F2}";
-        foreach (var pickUp in With<PickUpObject>())
+            + $" pickups '{player.pickUpText.text}' camera {Engine.Active<CameraFollow>()[0].transform.position.x:F2}";
+        foreach (var enemy in Engine.Active<EnemyMovement>()) state += $" enemy {enemy.transform.position} h {enemy.transform.localScale.y:F2}";
+        foreach (var fireBall in Engine.Active<FireBallMovement>()) state += $" fireball {fireBall.transform.position.y:F2}";
+        foreach (var pickUp in Engine.Active<PickUpObject>())
             state += $" pickup {pickUp.transform.position} a {pickUp.GetComponent<Renderer>().material.color.a:F2}";
-        var bars = With<AudioObjectColorChange>().ToList();
+        var bars = Engine.Active<AudioObjectColorChange>();
         state += " bars " + string.Join(" ", bars.Select(bar => bar.transform.localScale.y.ToString("F1")));
         return state + $" emission {bars[0].GetComponent<Renderer>().material.GetColor("_EmissionColor")}";
     }
