@@ -36,4 +36,14 @@ public class PickUpObject : MonoBehaviour {
 			}
 		}
 	}
+
+	// However it is disabled, faded out or collected, alpha and the hit flag are reset, so a
+	// reactivated cube starts opaque and unhit.
+	void OnDisable ()
+	{
+		hit = false;
+		Color tempColor = GetComponent<Renderer>().material.color;
+		tempColor.a = 1f;
+		GetComponent<Renderer>().material.color = tempColor;
+	}
 }

@@ -2,6 +2,7 @@
 // objects that the engine runs; the example's frame loop does the engine's part.
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -50,7 +51,15 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public bool CompareTag(string tag) => this.tag == tag;
-        public void SetActive(bool value) => activeSelf = value;
+        // Disabling an active object sends its scripts Unity's OnDisable message.
+        public void SetActive(bool value)
+        {
+            bool disabling = activeSelf && !value;
+            activeSelf = value;
+            if (disabling)
+                foreach (var script in GetComponents<MonoBehaviour>())
+                    script.GetType().GetMethod("OnDisable", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
+        }
     }
 
     public class Component : Object
