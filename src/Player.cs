@@ -72,9 +72,9 @@ public class Player : MonoBehaviour
             m_RigidBody.MovePosition(new Vector3(moveLocation.x, moveLocation.y + 3, moveLocation.z));
             m_CanJump = false;
         }
-        // Extra downward velocity is added every frame, so the player falls faster than gravity
-        // alone.
-        m_RigidBody.velocity += new Vector3(0, -1, 0);
+        // Extra downward velocity, 1 unit/s for every 0.02 s of frame time, so the player falls
+        // faster than gravity alone at any frame rate.
+        m_RigidBody.velocity += new Vector3(0, -50 * Time.deltaTime, 0);
     }
 
     void OnCollisionEnter(Collision collision)
