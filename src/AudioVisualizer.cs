@@ -41,14 +41,12 @@ public class AudioVisualizer : MonoBehaviour
        {       
           float scaleY = spectrum[counter] * heightModifier;
           float scaleYLerp;    
-          Vector3 temporaryVector;
            	
           // With lerpTime at 1 or above, Mathf.Lerp clamps and the bar jumps straight to the new
           // height.
           scaleYLerp = Mathf.Lerp(AudioObjects[counter].localScale.y, scaleY, lerpTime);
       
-            temporaryVector = new Vector3(AudioObjects[counter].localScale.x, scaleYLerp, AudioObjects[counter].localScale.z);
-            AudioObjects[counter].localScale = temporaryVector;
+            AudioObjects[counter].localScale = new Vector3(AudioObjects[counter].localScale.x, scaleYLerp, AudioObjects[counter].localScale.z);
        }
    }
 }

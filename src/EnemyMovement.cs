@@ -75,17 +75,14 @@ public class EnemyMovement : MonoBehaviour {
             {
                 float scaleY = spectrum[counter] * heightModifier;
                 float scaleYLerp;
-                Vector3 temporaryVector;
 
                 scaleYLerp = Mathf.Lerp(transform.localScale.y, scaleY, lerpTime);
                 // The cosine of the x position plus time adds a pulse of up to Amplitude on top of
                 // the music height.
                 scaleYLerp = scaleYLerp + Mathf.Abs((Amplitude * Mathf.Cos(transform.position.x + Time.realtimeSinceStartup)));
 
-                temporaryVector = new Vector3(transform.localScale.x, scaleYLerp, transform.localScale.z);
-               
                 // The height is held between 0.5 and 150.
-                transform.localScale = new Vector3(temporaryVector.x, Mathf.Clamp(temporaryVector.y, 0.5f, 150f), temporaryVector.z);
+                transform.localScale = new Vector3(transform.localScale.x, Mathf.Clamp(scaleYLerp, 0.5f, 150f), transform.localScale.z);
             }
        }
 	}
