@@ -9,7 +9,7 @@ public class PickUpObject : MonoBehaviour {
 	{
 		if (hit == false)
 		{
-			hit = !hit;
+			hit = true;
 		}
 	}
 
