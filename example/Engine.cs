@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 public class Engine
@@ -30,7 +29,7 @@ public class Engine
         Time.deltaTime = Step;
         Time.realtimeSinceStartup += Step;
         foreach (var script in Active<MonoBehaviour>())
-            if (script.gameObject.activeSelf && started.Add(script)) Call(script, "Start");
+            if (script.gameObject.activeSelf && started.Add(script)) script.Call("Start");
         Send("FixedUpdate");
         Physics();
         Send("Update");
@@ -39,13 +38,10 @@ public class Engine
     // The components of type T on the level's active objects.
     public static List<T> Active<T>() => GameObject.level.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<T>()).ToList();
 
-    static void Call(object target, string message, params object[] args) =>
-        target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, args);
-
     void Send(string message)
     {
         foreach (var script in Active<MonoBehaviour>())
-            if (script.gameObject.activeSelf && started.Contains(script)) Call(script, message);
+            if (script.gameObject.activeSelf && started.Contains(script)) script.Call(message);
     }
 
     // Each body falls and moves, unless it would run into a solid collider: then it rests where it
@@ -78,8 +74,8 @@ public class Engine
         foreach (var (a, b) in now)
             if (!contacts.Contains((a, b)) && a.gameObject.activeSelf && b.gameObject.activeSelf)
                 foreach (var script in a.gameObject.GetComponents<MonoBehaviour>())
-                    if (a.isTrigger || b.isTrigger) Call(script, "OnTriggerEnter", b);
-                    else Call(script, "OnCollisionEnter", new Collision(b.gameObject));
+                    if (a.isTrigger || b.isTrigger) script.Call("OnTriggerEnter", b);
+                    else script.Call("OnCollisionEnter", new Collision(b.gameObject));
         contacts = now;
     }
 

@@ -58,7 +58,7 @@ namespace UnityEngine
             activeSelf = value;
             if (disabling)
                 foreach (var script in GetComponents<MonoBehaviour>())
-                    script.GetType().GetMethod("OnDisable", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
+                    script.Call("OnDisable");
         }
     }
 
@@ -78,7 +78,12 @@ namespace UnityEngine
         }
     }
 
-    public class MonoBehaviour : Component { }
+    public class MonoBehaviour : Component
+    {
+        // Unity's messages (Start, Update, OnDisable, ...) are private methods, called by name.
+        public void Call(string message, params object[] args) =>
+            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
+    }
 
     public class Transform : Component
     {
